@@ -693,7 +693,7 @@ namespace FileStat
 			{
 				string strCode			= GetHtmlData(strBody, "ActivationCode");
 				Process	myProcess		= System.Diagnostics.Process.GetCurrentProcess();
-				string strPath			= myProcess.MainModule.FileName.Substring(0,myProcess.MainModule.FileName.LastIndexOf("\\")+1);
+				string strPath			= Application.ExecutablePath.Substring(0,Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar)+1);
 
 				StreamWriter writer		= new StreamWriter(strPath + Validator.strLicenseKey + ".faf", false);
 				writer.Write("[LicenseKey]\r\n" + Validator.strLicenseKey + "\r\n[ActivationCode]\r\n" + strCode);

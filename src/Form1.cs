@@ -931,8 +931,8 @@ namespace FileStat {
 				bOK = false;
 			}
 			Process thisProcess = Process.GetCurrentProcess();
-			string appPath = thisProcess.MainModule.FileName.Substring(0,
-				thisProcess.MainModule.FileName.LastIndexOf("\\") + 1);
+			string appPath = Application.ExecutablePath.Substring(0,
+				Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			string[] files = Directory.GetFiles(appPath, "*.faf");
 			// GetUpperBound(0) is the count minus one, so the warning appears only when two or
 			// more .faf files exist.
@@ -2074,8 +2074,8 @@ namespace FileStat {
 			try {
 				// Find Activation File
 				Process thisProcess = Process.GetCurrentProcess();
-				string appPath = thisProcess.MainModule.FileName.Substring(0,
-					thisProcess.MainModule.FileName.LastIndexOf("\\") + 1);
+				string appPath = Application.ExecutablePath.Substring(0,
+					Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				string[] files = Directory.GetFiles(appPath, "*.faf");
 				// Every .faf file is read, but only the last one read survives in strName and
 				// strSignature. Lines 2 and 4 of the file hold the name and the hex signature;
