@@ -1989,9 +1989,10 @@ namespace FileStat {
 			string strTarget, bool bBackup)
 		{
 			if (myFoldObj.CheckedState != FolderInfoObject.FolderState.NoneChecked) {
-				// The drive part is dropped and the rest is appended to the backup folder. For
-				// example, "C:\Data\Old" gives "\Data\Old", which yields strTarget + "\Data\Old".
-				int i = myFoldObj.FullName.IndexOf("\\");
+				// The drive part, up to the first separator, is dropped and the rest is appended to
+				// the backup folder. For example, "C:\Data\Old" gives "\Data\Old", which yields
+				// strTarget + "\Data\Old"; "/data/old" is appended whole.
+				int i = myFoldObj.FullName.IndexOf(Path.DirectorySeparatorChar);
 				int j = myFoldObj.FullName.Length - i;
 				string strTargetDir = strTarget + myFoldObj.FullName.Substring(i, j);
 				if(! Directory.Exists(strTargetDir)) {
@@ -2003,8 +2004,10 @@ namespace FileStat {
 					// Keys are collected and removed after the loop, because removing from
 					// ChildFiles while enumerating it would throw.
 					ArrayList alKeysToDelete = new ArrayList();
+					// Taken before the loop, which lowers FilesCount as it deletes.
+					bool bAllChecked = myFoldObj.FilesChecked == myFoldObj.FilesCount;
 					foreach (DictionaryEntry diItem in myFoldObj.ChildFiles) {
-						if (myFoldObj.FilesChecked == myFoldObj.FilesCount ||
+						if (bAllChecked ||
 							((FileInfoObject)diItem.Value).Selected) {
 							if(bBackup) {
 								File.Copy(((FileInfoObject)diItem.Value).FullName, 
