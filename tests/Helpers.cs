@@ -105,7 +105,7 @@ namespace FileStat.Tests
 			}
 			foreach (Form myForm in myForms)
 			{
-				if (!myForm.Modal || myAnswered.Contains(myForm))
+				if (!myForm.Modal || !myForm.IsHandleCreated || !myForm.Visible || myAnswered.Contains(myForm))
 				{
 					continue;
 				}

@@ -65,16 +65,15 @@ namespace FileStat.Tests
 		[Fact]
 		public void CancelStopsTheSearchAndResetsTheControls()
 		{
-			using (OldTree myTree = new OldTree())
+			// The search thread is held at its "Directory not found" box, so that the abort lands
+			// there: under Mono an abort inside the directory enumeration can leave a runtime lock
+			// held and hang the next enumeration of the test run.
 			using (Form1 myForm = new Form1())
 			{
-				for (int i = 0; i < 300; i++)
-				{
-					Directory.CreateDirectory(myTree["many/" + i + "/" + i]);
-				}
 				myForm.Show();
-				Reach.Get<TextBox>(myForm, "textPath").Text = myTree.Root;
+				Reach.Get<TextBox>(myForm, "textPath").Text = "/no/such/folder";
 				Reach.Click(myForm, "butStart_Click");
+				Assert.True(Reach.Pump(() => Application.OpenForms.Count == 2));
 				Assert.True(myForm.bThreadAlive);
 				Reach.Click(myForm, "butCancel_Click");
 				Assert.True(Reach.Get<Thread>(myForm, "searchThread").Join(5000));
@@ -83,6 +82,9 @@ namespace FileStat.Tests
 				Assert.Equal("Status: Not running", Reach.Get<Label>(myForm, "labelStat").Text);
 				Assert.Equal(0, myForm.treeView1.Nodes.Count);
 				Assert.Null(myForm.myResult.myDataSet);
+				// the box of the stopped thread is left open; close it here
+				Application.OpenForms[1].Dispose();
+				Assert.Equal(1, Application.OpenForms.Count);
 			}
 		}
 	}
