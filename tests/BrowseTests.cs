@@ -77,12 +77,9 @@ namespace FileStat.Tests
 			using (OldTree myTree = new OldTree())
 			using (Form1 myForm = new Form1())
 			{
-				myForm.Show();
-				Reach.Browse(myForm, myTree.Root);
-				FolderInfoObject myRoot = (FolderInfoObject)myForm.treeView1.Nodes[0];
-				FolderInfoObject mySub = (FolderInfoObject)myRoot.Nodes[0];
+				FolderInfoObject mySub = Reach.BrowseSub(myForm, myTree.Root);
+				FolderInfoObject myRoot = (FolderInfoObject)mySub.Parent;
 				FolderInfoObject myNested = (FolderInfoObject)mySub.Nodes[0];
-				myForm.treeView1.SelectedNode = mySub;
 
 				// One file checked: its folder and the folders above are some-checked, and grey
 				Item(myForm, "c.txt").Checked = true;

@@ -13,10 +13,7 @@ namespace FileStat.Tests
 		/// </summary>
 		private static FolderInfoObject Check(Form1 myForm, OldTree myTree)
 		{
-			myForm.Show();
-			Reach.Browse(myForm, myTree.Root);
-			FolderInfoObject mySub = (FolderInfoObject)myForm.treeView1.Nodes[0].Nodes[0];
-			myForm.treeView1.SelectedNode = mySub;
+			FolderInfoObject mySub = Reach.BrowseSub(myForm, myTree.Root);
 			foreach (ListViewItem myItem in myForm.listView1.Items)
 			{
 				myItem.Checked = myItem.Text == "c.txt";
@@ -124,10 +121,7 @@ namespace FileStat.Tests
 			using (OldTree myTree = new OldTree())
 			using (Form1 myForm = new Form1())
 			{
-				myForm.Show();
-				Reach.Browse(myForm, myTree.Root);
-				FolderInfoObject mySub = (FolderInfoObject)myForm.treeView1.Nodes[0].Nodes[0];
-				myForm.treeView1.SelectedNode = mySub;
+				FolderInfoObject mySub = Reach.BrowseSub(myForm, myTree.Root);
 				myForm.listView1.Items[1].Selected = true;
 				Reach.Click(myForm, "menuItemDelete_Click");
 				Assert.False(File.Exists(myTree["sub/c.txt"]));

@@ -75,6 +75,18 @@ namespace FileStat.Tests
 			Get<TabControl>(myForm, "tabCollection").SelectedIndex = 1;
 			Assert.True(Pump(() => myForm.listView1.Items.Count > 0));
 		}
+
+		/// <summary>
+		/// Shows the form, browses the results of an OldTree and opens its folder "sub".
+		/// </summary>
+		public static FolderInfoObject BrowseSub(Form1 myForm, string strPath)
+		{
+			myForm.Show();
+			Browse(myForm, strPath);
+			FolderInfoObject mySub = (FolderInfoObject)myForm.treeView1.Nodes[0].Nodes[0];
+			myForm.treeView1.SelectedNode = mySub;
+			return mySub;
+		}
 	}
 
 	/// <summary>
