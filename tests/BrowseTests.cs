@@ -41,7 +41,6 @@ namespace FileStat.Tests
 			using (OldTree myTree = new OldTree())
 			using (Form1 myForm = new Form1())
 			{
-				myForm.Show();
 				Reach.Browse(myForm, myTree.Root);
 				CustomListView myList = myForm.listView1;
 				Assert.Equal("sub|||File Folder a.txt|3 KB|.txt|TXT File b.txt|1 KB|.txt|TXT File h.bak|0 KB|.bak|BAK File",
@@ -150,7 +149,6 @@ namespace FileStat.Tests
 			using (OldTree myTree = new OldTree())
 			using (Form1 myForm = new Form1())
 			{
-				myForm.Show();
 				Reach.Browse(myForm, myTree.Root);
 				Reach.Call(myForm, "Column_Click", myForm.listView1, new ColumnClickEventArgs(1));
 				Assert.Equal("sub h.bak b.txt a.txt", Names(myForm.listView1));

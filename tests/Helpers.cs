@@ -67,21 +67,22 @@ namespace FileStat.Tests
 		}
 
 		/// <summary>
-		/// Searches, then opens the Delete/Export tab, where the tree's selection fills the list.
+		/// Shows the form, searches, then opens the Delete/Export tab, where the tree's selection
+		/// fills the list.
 		/// </summary>
 		public static void Browse(Form1 myForm, string strPath)
 		{
+			myForm.Show();
 			Search(myForm, strPath, true);
 			Get<TabControl>(myForm, "tabCollection").SelectedIndex = 1;
 			Assert.True(Pump(() => myForm.listView1.Items.Count > 0));
 		}
 
 		/// <summary>
-		/// Shows the form, browses the results of an OldTree and opens its folder "sub".
+		/// Browses the results of an OldTree and opens its folder "sub".
 		/// </summary>
 		public static FolderInfoObject BrowseSub(Form1 myForm, string strPath)
 		{
-			myForm.Show();
 			Browse(myForm, strPath);
 			FolderInfoObject mySub = (FolderInfoObject)myForm.treeView1.Nodes[0].Nodes[0];
 			myForm.treeView1.SelectedNode = mySub;
