@@ -38,9 +38,9 @@ namespace FileStat
 		private static SHFileInfo GetIcon(string strPath, bool bIsFile, bool bOpen)
 		{
 			SHFileInfo myInfo = null;
-			// File attribute value 256 goes with UseFileAttributes, so the shell answers from the
-			// name alone and the path need not exist.
-			uint uiAttributes = 256;
+			// File attribute value 128 (a normal file) goes with UseFileAttributes, so the shell
+			// answers from the name alone and the path need not exist.
+			uint uiAttributes = 128;
 			if (!bIsFile)
 			{
 				//directory attribute
@@ -101,7 +101,7 @@ namespace FileStat
 		public struct ShellFileInfo
 		{
 			public IntPtr hIcon;
-			public IntPtr iIcon;
+			public int iIcon;
 			public uint dwAttributes;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
 			public string szDisplayName;

@@ -25,10 +25,10 @@ extern int GdipDisposeImage(void *image);
 #define FILE_ATTRIBUTE_DIRECTORY 16
 #define PIXEL_FORMAT_32BPP_ARGB 0x26200A
 
-/* GetFileInfo.ShellFileInfo, with one-byte characters */
+/* SHFILEINFO as the shell lays it out, with one-byte characters */
 typedef struct {
 	void *hIcon;
-	void *iIcon;
+	int iIcon;
 	uint32_t dwAttributes;
 	char szDisplayName[260];
 	char szTypeName[80];
