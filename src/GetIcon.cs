@@ -12,9 +12,12 @@ namespace FileStat
 		[DllImport("shell32.dll", EntryPoint="ExtractIcon", CharSet=CharSet.Auto)]
 		private static extern IntPtr ExtractIcon(IntPtr hInstance, string strFileName, uint uiIconIndex);
 
+		[DllImport("User32.dll", EntryPoint="DestroyIcon")]
+		private static extern int DestroyIcon(IntPtr hIcon);
+
 		/// <summary>
-		/// Returns null when no icon is found at that index. The returned Icon wraps the native
-		/// handle without copying it.
+		/// Returns null when no icon is found at that index. The returned Icon is a copy, and the
+		/// native handle is destroyed here.
 		/// </summary>
 		public static Icon extractIcon(string strPath, int nIndex)
 		{
@@ -22,7 +25,8 @@ namespace FileStat
 			IntPtr hIcon = ExtractIcon(IntPtr.Zero, strPath, (uint)nIndex);
 			if (IntPtr.Zero != hIcon)
 			{
-				myIcon = Icon.FromHandle(hIcon);
+				myIcon = (Icon)Icon.FromHandle(hIcon).Clone();
+				DestroyIcon(hIcon);
 			}
 			return myIcon;
 		}
