@@ -152,34 +152,41 @@ namespace FileStat
 
 				foreach (string strFile in astrFiles)
 				{
-					myFileInfo = new FileInfoObject(new FileInfo(strFile));
-					//Check if they were last accessed or modified before the given dates
-					if (myForm.myResult.dateLastAccess > myFileInfo.LastAccess || 
-						myForm.myResult.dateLastModify > myFileInfo.LastModify)
+					// A file that throws is skipped alone, so the rest of the folder and its
+					// subfolders are still searched.
+					try
 					{
-						// Keyed by name, so a duplicate name throws and the catch skips the rest
-						// of that folder.
-						myFoldObj.ChildFiles.Add(myFileInfo.Name, myFileInfo);
-
-						//Save the file type
-						if (myForm.myResult.myFileTypes.IndexOfKey(myFileInfo.Type) < 0)
+						myFileInfo = new FileInfoObject(new FileInfo(strFile));
+						//Check if they were last accessed or modified before the given dates
+						if (myForm.myResult.dateLastAccess > myFileInfo.LastAccess || 
+							myForm.myResult.dateLastModify > myFileInfo.LastModify)
 						{
-							// The shell is asked only once per new file type, which keeps icon
-							// lookups down.
-							SHFileInfo myShFileInfo =  GetFileInfo.GetFileIcon(myFileInfo.FullName);
+							// Keyed by name, so a duplicate name throws and the catch skips that file.
+							myFoldObj.ChildFiles.Add(myFileInfo.Name, myFileInfo);
 
-							//Get the file type description from the shell
-							myForm.myResult.myFileTypes.Add(myFileInfo.Type, new FileType(myFileInfo.Type, myShFileInfo.Type));
+							//Save the file type
+							if (myForm.myResult.myFileTypes.IndexOfKey(myFileInfo.Type) < 0)
+							{
+								// The shell is asked only once per new file type, which keeps icon
+								// lookups down.
+								SHFileInfo myShFileInfo =  GetFileInfo.GetFileIcon(myFileInfo.FullName);
+
+								//Get the file type description from the shell
+								myForm.myResult.myFileTypes.Add(myFileInfo.Type, new FileType(myFileInfo.Type, myShFileInfo.Type));
+							}
+							((FileType)myForm.myResult.myFileTypes[myFileInfo.Type]).AddFileSize(myFileInfo.Size);
+							((FileType)myForm.myResult.myFileTypes[myFileInfo.Type]).incrementFileCount();
+
+							//Add to the results
+							myForm.myResult.decFileSize += myFileInfo.Size;
+							myForm.myResult.decFileNumber++;
+
+							myFoldObj.FilesCount++;
+							myFoldObj.FilesSize +=myFileInfo.Size;
 						}
-						((FileType)myForm.myResult.myFileTypes[myFileInfo.Type]).AddFileSize(myFileInfo.Size);
-						((FileType)myForm.myResult.myFileTypes[myFileInfo.Type]).incrementFileCount();
-
-						//Add to the results
-						myForm.myResult.decFileSize += myFileInfo.Size;
-						myForm.myResult.decFileNumber++;
-
-						myFoldObj.FilesCount++;
-						myFoldObj.FilesSize +=myFileInfo.Size;
+					}
+					catch (Exception)
+					{
 					}
 
 

@@ -173,6 +173,15 @@ namespace FileStat.Tests
 			Directory.CreateDirectory(Path.Combine(Root, "empty"));
 		}
 
+		/// <summary>
+		/// Adds an old file to the root whose path is too long for the shell, which gives it no
+		/// icon and no type name.
+		/// </summary>
+		public void AddLongName()
+		{
+			Add(new string('x', 250) + ".xyz", 400, Old, Old);
+		}
+
 		public string this[string strName]
 		{
 			get {return Path.Combine(Root, strName);}

@@ -26,6 +26,8 @@ namespace FileStat.Tests
 			using (OldTree myTree = new OldTree())
 			using (Form1 myForm = new Form1())
 			{
+				// The file the shell cannot name is left out alone; the other files and sub/ still count
+				myTree.AddLongName();
 				myForm.Show();
 				Reach.Search(myForm, myTree.Root, true);
 				Assert.Equal("6", Reach.Get<TextBox>(myForm, "textNumber").Text);

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the Windows shell (Shell32.dll and User32.dll), which this machine lacks. It exports
  * only what FileMaid calls: SHGetFileInfo (a blank 16x16 icon made by libgdiplus, and the type name
- * Windows gives a type with no program: "File Folder", "TXT File" or "File"), DestroyIcon, and a
+ * Windows gives a type with no program: "File Folder", "TXT File" or "File"; nothing for a path
+ * of MAX_PATH characters or more), DestroyIcon, and a
  * plain OpenAs_RunDLL in place of the "Open With" dialog. The build links it as libShell32.so and
  * libUser32.so, the names Mono probes for beside FileMaid.exe.
  */
@@ -23,6 +24,7 @@ extern int GdipCreateHICONFromBitmap(void *bitmap, void **hicon);
 extern int GdipDisposeImage(void *image);
 
 #define FILE_ATTRIBUTE_DIRECTORY 16
+#define MAX_PATH 260
 #define PIXEL_FORMAT_32BPP_ARGB 0x26200A
 
 /* SHFILEINFO as the shell lays it out, with one-byte characters */
@@ -58,6 +60,9 @@ int SHGetFileInfo(const char *path, uint32_t attributes, ShellFileInfo *info, ui
 	const char *ext;
 	int i;
 
+	/* like the shell, no answer for a path of MAX_PATH characters or more */
+	if (strlen(path) >= MAX_PATH)
+		return 0;
 	for (p = path; *p; p++)
 		if (*p == '/' || *p == '\\')
 			name = p + 1;
