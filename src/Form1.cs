@@ -1547,9 +1547,10 @@ namespace FileStat {
 			if (listView1.Items.Count == 0) {
 				foreach (TreeNode subNode in myFoldObj.Nodes) {
 					ListViewItemHelper subLvwItemInfo = null;
-					// A failed item is retried until it succeeds; a collection runs between tries
-					// to release handles held by earlier items.
-					while (subLvwItemInfo == null) {
+					// A failed item is taken out again and retried up to three times; a collection
+					// runs between tries to release handles held by earlier items.
+					int iTries = 0;
+					while (subLvwItemInfo == null && iTries++ < 3) {
 						try {
 							// subNode is object of folder, but dim as TreeNode;
 							// no matter - finally it's a TreeNode
@@ -1562,6 +1563,8 @@ namespace FileStat {
 							subLvwItemInfo.ImageIndex = listView1.Items.Count - 1;
 						} catch (Exception) {
 							// IO error (e.g. file in use by Windows)
+							listView1.Items.Remove(subLvwItemInfo);
+							subLvwItemInfo = null;
 							System.GC.Collect();
 							System.GC.WaitForPendingFinalizers();
 						}
@@ -1573,7 +1576,8 @@ namespace FileStat {
 					// New ListViewItem object is created, but the object
 					// isn't necessarily garbage collected at once
 					bool bSubLvwItemInfoisNull = false;
-					while (bSubLvwItemInfoisNull == false) {
+					int iTries = 0;
+					while (bSubLvwItemInfoisNull == false && iTries++ < 3) {
 						try {
 							lvwItemInfo = new ListViewItemHelper(
 								(FileInfoObject)diItem.Value, myFoldObj);
@@ -1585,6 +1589,7 @@ namespace FileStat {
 							bSubLvwItemInfoisNull = true;
 						} catch (Exception) {
 							// IO error (e.g. file in use by Windows)
+							listView1.Items.Remove(lvwItemInfo);
 							lvwItemInfo = null;
 							System.GC.Collect();
 							System.GC.WaitForPendingFinalizers();

@@ -41,6 +41,8 @@ namespace FileStat.Tests
 			using (OldTree myTree = new OldTree())
 			using (Form1 myForm = new Form1())
 			{
+				// A file the shell gives no icon is left out of the list after a few tries
+				myTree.AddLongName();
 				Reach.Browse(myForm, myTree.Root);
 				CustomListView myList = myForm.listView1;
 				Assert.Equal("sub|||File Folder a.txt|3 KB|.txt|TXT File b.txt|1 KB|.txt|TXT File h.bak|0 KB|.bak|BAK File",
