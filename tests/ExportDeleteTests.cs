@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -64,6 +65,13 @@ namespace FileStat.Tests
 				Assert.False(mySub.ChildFiles.ContainsKey("c.txt"));
 				Assert.Equal(0m, ((FolderInfoObject)mySub.Nodes[0]).FilesCount);
 				Assert.Equal(2m, myForm.myResult.decFileNumber);
+
+				// The whole tree checked (the grey root is cleared first): every file of each folder
+				// goes, not only the first
+				myForm.treeView1.Nodes[0].Checked = false;
+				myForm.treeView1.Nodes[0].Checked = true;
+				Reach.Call(myForm, "DeleteFiles", myForm.treeView1.Nodes[0], "", false);
+				Assert.Equal(new[] {"g.ini", "r.txt"}, Array.ConvertAll(Directory.GetFiles(myTree.Root, "*", SearchOption.AllDirectories), Path.GetFileName).OrderBy(s => s));
 			}
 		}
 
