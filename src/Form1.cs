@@ -583,7 +583,7 @@ namespace FileStat {
             this.checkBackup.Size = new System.Drawing.Size(232, 19);
             this.checkBackup.TabIndex = 4;
             this.checkBackup.Text = "Backup files before deletion";
-            this.checkBackup.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBackup.CheckedChanged += new System.EventHandler(this.checkBackup_CheckedChanged);
             // 
             // textBackupFolder
             // 
@@ -991,11 +991,11 @@ namespace FileStat {
 		private void menuItemCollapse_Click(object sender, System.EventArgs e)
 		{
 			treeView1.BeginUpdate();
-			string strSort = ((MenuItem)sender).Text.Replace("&", "");
-			if(strSort == "Expand") {
+			string strCommand = ((MenuItem)sender).Text.Replace("&", "");
+			if(strCommand == "Expand") {
 				treeView1.SelectedNode.ExpandAll();
 			}
-			if(strSort == "Collapse") {
+			if(strCommand == "Collapse") {
 				treeView1.SelectedNode.Collapse();
 			}
 			treeView1.EndUpdate();
@@ -1275,7 +1275,7 @@ namespace FileStat {
 		{
 		}
 
-		private void checkBox1_CheckedChanged(object sender, System.EventArgs e)
+		private void checkBackup_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if(checkBackup.Checked) {
 				textBackupFolder.Enabled = true;
@@ -1575,9 +1575,9 @@ namespace FileStat {
 					// myFoldObj added as FolderInfoObject, now dim it specific
 					// New ListViewItem object is created, but the object
 					// isn't necessarily garbage collected at once
-					bool bSubLvwItemInfoisNull = false;
+					bool bItemAdded = false;
 					int iTries = 0;
-					while (bSubLvwItemInfoisNull == false && iTries++ < 3) {
+					while (bItemAdded == false && iTries++ < 3) {
 						try {
 							lvwItemInfo = new ListViewItemHelper(
 								(FileInfoObject)diItem.Value, myFoldObj);
@@ -1586,7 +1586,7 @@ namespace FileStat {
 							lvwItemInfo.ImageIndex = listView1.Items.Count - 1;
 							lvwItemInfo.Icon.Dispose();
 							lvwItemInfo = null;
-							bSubLvwItemInfoisNull = true;
+							bItemAdded = true;
 						} catch (Exception) {
 							// IO error (e.g. file in use by Windows)
 							listView1.Items.Remove(lvwItemInfo);
@@ -2052,12 +2052,12 @@ namespace FileStat {
 			foreach(ListViewItemHelper myItem in listView1.SelectedItems) {
 				if(myItem.IsFile) {
 					try {
-						Process myReader = new Process();
+						Process myProcess = new Process();
 						// Work around if file is associated with application
-						myReader.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-						myReader.StartInfo.FileName = myItem.myFileObj.FullName;
-						myReader.StartInfo.UseShellExecute = true;
-						myReader.Start();
+						myProcess.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+						myProcess.StartInfo.FileName = myItem.myFileObj.FullName;
+						myProcess.StartInfo.UseShellExecute = true;
+						myProcess.Start();
 					} catch(Exception) {
 						DialogResult dr = MessageBox.Show("No application associated with " +
 							myItem.Text + ".\nDo you wish to specify which application to use?",
