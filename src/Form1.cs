@@ -930,7 +930,6 @@ namespace FileStat {
 					MessageBoxIcon.Error);
 				bOK = false;
 			}
-			Process thisProcess = Process.GetCurrentProcess();
 			string appPath = Application.ExecutablePath.Substring(0,
 				Application.ExecutablePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			string[] files = Directory.GetFiles(appPath, "*.faf");
@@ -1719,7 +1718,7 @@ namespace FileStat {
 						// the 5th moves it from some to all.
 						if (currentNode.FilesChecked == 1 || 
 							currentNode.FilesChecked == currentNode.FilesCount) {
-							this.UpdateCheckedFoldersParents((FolderInfoObject)treeView1.SelectedNode);
+							this.UpdateCheckedFoldersParents(currentNode);
 						}
 					} else {
 						myItem.myFileObj.Selected = false;
@@ -1728,7 +1727,7 @@ namespace FileStat {
 						// unchecking down to 0 reaches the none state.
 						if (currentNode.FilesChecked == 0 ||
 							currentNode.FilesChecked == (currentNode.FilesCount - 1)) {
-							this.UpdateUncheckedFoldersParents((FolderInfoObject)treeView1.SelectedNode);
+							this.UpdateUncheckedFoldersParents(currentNode);
 						}
 					}
 					treeView1.AfterCheck += afterCheckEventHandler;
@@ -1794,7 +1793,7 @@ namespace FileStat {
 			if (itemAt != null) {
 				if (((ListViewItemHelper)itemAt).IsFile == false) {
 					treeView1.SelectedNode = 
-						(TreeNode)((ListViewItemHelper)itemAt).myFoldObj;
+						((ListViewItemHelper)itemAt).myFoldObj;
 				}
 			}
 		}
@@ -1827,7 +1826,7 @@ namespace FileStat {
 							}
 						} else {
 							treeView1.SelectedNode = 
-								(TreeNode)((ListViewItemHelper)listView1.SelectedItems[0]).myFoldObj;
+								((ListViewItemHelper)listView1.SelectedItems[0]).myFoldObj;
 						}
 					}
 					break;
