@@ -87,8 +87,8 @@ namespace FileStat
 					// UTF-16 little-endian with no byte order mark, one path per line ending in
 					// CRLF.
 					UnicodeEncoding myEncoding = new UnicodeEncoding(false,false);
-					string strTemp = ((FileInfoObject)myDE.Value).FullName + "\r\n";
-					byte[] bAr = myEncoding.GetBytes(strTemp);
+					string strLine = ((FileInfoObject)myDE.Value).FullName + "\r\n";
+					byte[] bAr = myEncoding.GetBytes(strLine);
 
 					for (int i = 0; i < bAr.Length; i++)
 					{
