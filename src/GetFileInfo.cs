@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace FileStat
@@ -38,13 +39,12 @@ namespace FileStat
 		private static SHFileInfo GetIcon(string strPath, bool bIsFile, bool bOpen)
 		{
 			SHFileInfo myInfo = null;
-			// File attribute value 128 (a normal file) goes with UseFileAttributes, so the shell
+			// The normal file attribute goes with UseFileAttributes, so the shell
 			// answers from the name alone and the path need not exist.
-			uint uiAttributes = 128;
+			uint uiAttributes = (uint)FileAttributes.Normal;
 			if (!bIsFile)
 			{
-				//directory attribute
-				uiAttributes = 16;
+				uiAttributes = (uint)FileAttributes.Directory;
 			}
 
 			ShellFileInfo myShellInfo = new ShellFileInfo();
